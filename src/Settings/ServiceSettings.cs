@@ -1,0 +1,9 @@
+namespace Api.Ag.Client.Settings
+{
+    public class ServiceSettings
+    {
+        public string ServiceUrl { get; set; }
+
+        public string AppName { get; set; }
+    }
+}
