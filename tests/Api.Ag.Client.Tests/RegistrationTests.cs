@@ -1,6 +1,9 @@
 using Api.Ag.Client.Extensions;
 using Api.Ag.Client.Settings;
+using Microsoft.Extensions.Caching.Distributed;
+using Microsoft.Extensions.Caching.Memory;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Options;
 using System.Linq;
 using Xunit;
 
@@ -8,12 +11,13 @@ namespace Api.Ag.Client.Tests
 {
     public class RegistrationTests
     {
+        private static readonly ServiceSettings ServiceSettings = new ServiceSettings { ServiceUrl = "http://127.0.0.1:1/", AppName = "Tests" };
+        private static readonly AuthSettings AuthSettings = new AuthSettings { TokenEndpoint = "http://127.0.0.1:1/connect/token", ClientId = "id", ClientSecret = "secret", Scopes = "api" };
+
         [Fact]
         public void EveryRegisteredServiceResolvesToItsClass()
         {
-            var services = new ServiceCollection().RegisterAgApiClient(
-                new ServiceSettings { ServiceUrl = "http://127.0.0.1:1/", AppName = "Tests" },
-                new AuthSettings { TokenEndpoint = "http://127.0.0.1:1/connect/token", ClientId = "id", ClientSecret = "secret", Scopes = "api" });
+            var services = new ServiceCollection().RegisterAgApiClient(ServiceSettings, AuthSettings);
             var interfaces = services
                 .Select(x => x.ServiceType)
                 .Where(x => x.IsInterface && x.Namespace.StartsWith("Api.Ag.Client.Services"))
@@ -27,6 +31,17 @@ namespace Api.Ag.Client.Tests
                 var service = provider.GetRequiredService(serviceInterface);
                 Assert.Equal(serviceInterface.Namespace + "." + serviceInterface.Name.Substring(1), service.GetType().FullName);
             }
+        }
+
+        [Fact]
+        public void DistributedCacheRegisteredByTheHostIsKept()
+        {
+            var hostCache = new MemoryDistributedCache(Options.Create(new MemoryDistributedCacheOptions()));
+            var services = new ServiceCollection().AddSingleton<IDistributedCache>(hostCache);
+
+            using var provider = services.RegisterAgApiClient(ServiceSettings, AuthSettings).BuildServiceProvider();
+
+            Assert.Same(hostCache, provider.GetRequiredService<IDistributedCache>());
         }
     }
 }
