@@ -11,13 +11,13 @@ namespace Api.Ag.Client.Tests
 {
     public class RegistrationTests
     {
-        private static readonly ServiceSettings ServiceSettings = new ServiceSettings { ServiceUrl = "http://127.0.0.1:1/", AppName = "Tests" };
-        private static readonly AuthSettings AuthSettings = new AuthSettings { TokenEndpoint = "http://127.0.0.1:1/connect/token", ClientId = "id", ClientSecret = "secret", Scopes = "api" };
+        private static readonly ServiceSettings _serviceSettings = new ServiceSettings { ServiceUrl = "http://127.0.0.1:1/", AppName = "Tests" };
+        private static readonly AuthSettings _authSettings = new AuthSettings { TokenEndpoint = "http://127.0.0.1:1/connect/token", ClientId = "id", ClientSecret = "secret", Scopes = "api" };
 
         [Fact]
         public void EveryRegisteredServiceResolvesToItsClass()
         {
-            var services = new ServiceCollection().RegisterAgApiClient(ServiceSettings, AuthSettings);
+            var services = new ServiceCollection().RegisterAgApiClient(_serviceSettings, _authSettings);
             var interfaces = services
                 .Select(x => x.ServiceType)
                 .Where(x => x.IsInterface && x.Namespace.StartsWith("Api.Ag.Client.Services"))
@@ -39,7 +39,7 @@ namespace Api.Ag.Client.Tests
             var hostCache = new MemoryDistributedCache(Options.Create(new MemoryDistributedCacheOptions()));
             var services = new ServiceCollection().AddSingleton<IDistributedCache>(hostCache);
 
-            using var provider = services.RegisterAgApiClient(ServiceSettings, AuthSettings).BuildServiceProvider();
+            using var provider = services.RegisterAgApiClient(_serviceSettings, _authSettings).BuildServiceProvider();
 
             Assert.Same(hostCache, provider.GetRequiredService<IDistributedCache>());
         }
